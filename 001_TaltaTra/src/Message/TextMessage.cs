@@ -143,8 +143,8 @@ namespace TaltaTra.Message
                     var bytes =
                         source.TakeWhile(b => isHalfKana(b)).ToArray();
                     builder.Append(
-                        Strings.StrConv(encoding.GetString(bytes),
-                            VbStrConv.Wide | VbStrConv.Hiragana));
+                        Strings.StrConv(Strings.StrConv(encoding.GetString(bytes),
+                            VbStrConv.Wide), VbStrConv.Hiragana));
                     source.Skip(bytes.Length);
                     continue;
                 }
@@ -213,15 +213,15 @@ namespace TaltaTra.Message
                 // Each pattern matches only at the start of the remaining string; group 2 holds
                 // the rest, which the next pass handles.
                 var fullKanaRegx =
-                    new Regex(@"^([ア-ン]+)([^ア-ン]*)$");
+                    new Regex(@"^([ァ-ヴー]+)(.*)$", RegexOptions.Singleline);
                 var halfKanaRegx =
-                    new Regex(@"^([ｱ-ﾝ]+)([^ｱ-ﾝ]*)$");
+                    new Regex(@"^([ｦ-ﾟ]+)(.*)$", RegexOptions.Singleline);
                 var otherRegx =
-                    new Regex(@"^([あ-ん]+)([^あ-ん]*)$");
+                    new Regex(@"^([ぁ-ゔー]+)(.*)$", RegexOptions.Singleline);
                 var formatRegx =
-                    new Regex(@"^#\{([0-9]+)\}(.*)$");
+                    new Regex(@"^#\{([0-9]+)\}(.*)$", RegexOptions.Singleline);
                 var nounRegx =
-                    new Regex(@"^\$\{(.+)\}(.*)$");
+                    new Regex(@"^\$\{(.+?)\}(.*)$", RegexOptions.Singleline);
                 while (str != string.Empty)
                 {
                     // 全角カタカナを解析する

@@ -3,6 +3,7 @@ using TaltaTra.Compression;
 using TaltaTra.IO;
 using System.IO;
 using System.Linq;
+using System.Text;
 
 namespace TaltaTra.Compression
 {
@@ -27,6 +28,17 @@ namespace TaltaTra.Compression
 			byte[] endecoded = Ls11.Encode(bytes).ToArray();
 			byte[] dedecoded = Ls11.Decode(endecoded).ToArray();
 			Assert.AreEqual(bytes, dedecoded);
+		}
+
+		[Test]
+		public void TestRepeatedText()
+		{
+			// Repeated text packs to fewer bytes than it has, and comes back whole.
+			byte[] bytes = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("Winter comes. ", 300)));
+			byte[] encoded = Ls11.Encode(bytes).ToArray();
+
+			Assert.Less(encoded.Length, bytes.Length);
+			Assert.AreEqual(bytes, Ls11.Decode(encoded).ToArray());
 		}
 	}
 }

@@ -18,5 +18,15 @@ namespace TaltaTra.Message
 			Assert.AreEqual(new byte[] { 0x02, 0x01, 0x39 }, noun.Source);
 			Assert.AreEqual(true, reader.AtEnd);
 		}
+
+		[Test]
+		public void TestUnknown()
+		{
+			// 02 03 39 names nothing: no noun, and the reader stays where it was.
+			ByteReader reader = new ByteReader(new byte[] { 0x02, 0x03, 0x39 });
+
+			Assert.AreEqual(null, Noun.Parse(reader));
+			Assert.AreEqual(0, reader.Index);
+		}
 	}
 }

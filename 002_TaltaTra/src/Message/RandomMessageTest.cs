@@ -1,3 +1,4 @@
+using System;
 using NUnit.Framework;
 using TaltaTra.IO;
 
@@ -15,6 +16,14 @@ namespace TaltaTra.Message
 
 			Assert.AreEqual(new byte[] { 0x01, 0x53, 0x02, 0xCA, 0x25, 0x32, 0xB1, 0x05, 0x05, 0x05, 0xB2, 0x05, 0x05, 0x05 }, message.Source);
 			Assert.AreEqual(true, reader.AtEnd);
+		}
+
+		[Test]
+		public void TestNoCount()
+		{
+			// The start matches, but no count follows it.
+			ByteReader reader = new ByteReader(new byte[] { 0x01, 0x53, 0x02, 0xCA, 0x25, 0xB1, 0x05, 0x05, 0x05 });
+			Assert.Throws<ArgumentException>(() => RandomMessage.Parse(reader));
 		}
 	}
 }
