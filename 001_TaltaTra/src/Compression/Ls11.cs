@@ -39,8 +39,8 @@ namespace TaltaTra.Compression
 			for (int c = 0; c < DictionaryLength; c++)
 				codes[dictionary[c]] = c;
 
-			// A copy of length 3 costs at most 66 bits, so three bytes per input byte always
-			// suffice.
+			// A literal costs at most 16 bits and a copy of three bytes or more at most 66, so
+			// three bytes per input byte always suffice.
 			BitWriter bits = new BitWriter(bytes.Length * 3 + 1);
 			for (int i = 0; i < bytes.Length; )
 			{
