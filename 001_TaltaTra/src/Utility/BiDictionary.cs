@@ -25,8 +25,9 @@ namespace TaltaTra.Utility {
         }
 
         public void Add(T1 key, T2 value) {
-            // If the second Add throws on a duplicate value, the first entry is already stored and
-            // the two maps no longer match.
+            // Check the value before the first Add, so a duplicate stores nothing in either map.
+            if (dictionary2.ContainsKey(value))
+                throw new System.ArgumentException("An item with the same value has already been added.");
             dictionary1.Add(key, value);
             dictionary2.Add(value, key);
         }

@@ -27,5 +27,16 @@ namespace TaltaTra.Utility
 			Assert.AreEqual(3, dict["c"]);
 			Assert.AreEqual(4, dict["d"]);
 		}
+
+		[Test]
+		public void TestDuplicateValue()
+		{
+			BiDictionary<int, string> dict = new BiDictionary<int, string>();
+			dict.Add(1, "a");
+
+			Assert.Throws<System.ArgumentException>(() => dict.Add(2, "a"));
+			Assert.IsFalse(dict.ContainsKey(2));
+			Assert.AreEqual(1, dict["a"]);
+		}
 	}
 }
