@@ -73,14 +73,14 @@ namespace TaltaTra.Compression
 
 			int offset = HeaderLength + DictionaryLength + 16;
 			ByteWriter writer = new ByteWriter(offset + data.Length);
-			writer.Append((IEnumerable<byte>)Encoding.ASCII.GetBytes("LS11"));
-			writer.Append((IEnumerable<byte>)new byte[HeaderLength - 4]);
-			writer.Append((IEnumerable<byte>)dictionary);
+			writer.Append(Encoding.ASCII.GetBytes("LS11"));
+			writer.Append(new byte[HeaderLength - 4]);
+			writer.Append(dictionary);
 			writer.IntOnBigEndian(data.Length);
 			writer.IntOnBigEndian(bytes.Length);
 			writer.IntOnBigEndian(offset);
 			writer.IntOnBigEndian(0);
-			writer.Append((IEnumerable<byte>)data);
+			writer.Append(data);
 			return writer.Result;
 		}
 

@@ -199,10 +199,7 @@ namespace TaltaTra.IO
 		/// <returns>バイトリーダー</returns>
 		public ByteReader DropWhile(Func<byte, bool> f)
 		{
-			int l = 0;
-			while (l < Rest && f(this[index + l]))
-				l++;
-			return this.Drop(l);
+			return this.Drop(this.TakeWhile(f).Rest);
 		}
 
 		/// <summary>
@@ -212,12 +209,7 @@ namespace TaltaTra.IO
 		/// <returns>バイトリーダー</returns>
 		public ByteReader DropUntil(Func<byte, bool> f)
 		{
-			int l = 0;
-			while (l < Rest && !f(this[index + l]))
-				l++;
-			if (l < Rest)
-				l++;
-			return this.Drop(l);
+			return this.Drop(this.TakeUntil(f).Rest);
 		}
 
 		/// <summary>
