@@ -41,20 +41,20 @@ namespace TaltaTra.Message
 		/// <exception cref="System.ArgumentException">メッセージにパースできない場合</exception>
 		public BinaryMessage(int address, string binary)
 		{
-			string[] array = binary.Split(new char[]
+			string[] tokens = binary.Split(new char[]
 			{
 				' ',
 				'\r',
 				'\n'
 			}, StringSplitOptions.RemoveEmptyEntries);
-			byte[] array2 = new byte[array.Length];
+			byte[] bytes = new byte[tokens.Length];
 			try
 			{
-				for (int i = 0; i < array2.Length; i++)
+				for (int i = 0; i < bytes.Length; i++)
 				{
 					// Each space- or newline-separated token must be a hex byte from 00 to FF; an
 					// overflow or a bad character is turned into ArgumentException.
-					array2[i] = byte.Parse(array[i], NumberStyles.HexNumber);
+					bytes[i] = byte.Parse(tokens[i], NumberStyles.HexNumber);
 				}
 			}
 			catch
@@ -65,14 +65,14 @@ namespace TaltaTra.Message
 			{
 				// The parse result is thrown away; the call only rejects bytes that are not a
 				// valid message before they are stored.
-				Message.Parse(array2);
+				Message.Parse(bytes);
 			}
 			catch
 			{
 				throw new ArgumentException("メッセージにパースできません");
 			}
 			this.address = address;
-			this.source = array2;
+			this.source = bytes;
 		}
 
 		/// <summary>
@@ -82,13 +82,10 @@ namespace TaltaTra.Message
 		{
 			get
 			{
-				byte[] array = this.source;
-				for (int i = 0; i < array.Length; i++)
+				foreach (byte data in this.source)
 				{
-					byte data = array[i];
 					yield return data;
 				}
-				yield break;
 			}
 		}
 
@@ -124,10 +121,8 @@ namespace TaltaTra.Message
 			get
 			{
 				StringBuilder sb = new StringBuilder();
-				byte[] array = this.source;
-				for (int i = 0; i < array.Length; i++)
+				foreach (byte data in this.source)
 				{
-					byte data = array[i];
 					sb.Append(data.ToString("X2") + " ");
 				}
 				// Line breaks are put before every 05 05 04 and after every 05 05 05 so the hex
