@@ -157,7 +157,6 @@ namespace TaltaTra.Message
 						yield return current;
 					}
 				}
-				yield break;
 			}
 		}
 
@@ -168,35 +167,34 @@ namespace TaltaTra.Message
 		static Condition()
 		{
 			OperaterPrefix = 4;
-			var biDictionary = new BiDictionary<Bytes, Operater>();
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary = new BiDictionary<Bytes, Operater>();
+			dictionary.Add(new Bytes(new byte[]
 			{
 				61
 			}), Operater.Equal);
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				61,
 				37
 			}), Operater.NotEqual);
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				125
 			}), Operater.GreaterThan);
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				125,
 				37
 			}), Operater.NotGreaterThan);
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				123
 			}), Operater.LessThan);
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				123,
 				37
 			}), Operater.NotLessThan);
-			dictionary = biDictionary;
 		}
 		public enum Operater
 		{

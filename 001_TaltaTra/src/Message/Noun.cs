@@ -76,18 +76,17 @@ namespace TaltaTra.Message
 		static Noun()
 		{
 			Prefix = 2;
-			var biDictionary = new BiDictionary<Bytes, string>();
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary = new BiDictionary<Bytes, string>();
+			dictionary.Add(new Bytes(new byte[]
 			{
 				1,
 				57
 			}), "武将1.番号");
-			biDictionary.Add(new Bytes(new byte[]
+			dictionary.Add(new Bytes(new byte[]
 			{
 				2,
 				57
 			}), "武将2.番号");
-			dictionary = biDictionary;
 		}
 	}
 }
