@@ -216,7 +216,7 @@ namespace TaltaTra.Message
                     new Regex(@"^([ァ-ヴー]+)(.*)$", RegexOptions.Singleline);
                 var halfKanaRegx =
                     new Regex(@"^([ｦ-ﾟ]+)(.*)$", RegexOptions.Singleline);
-                var otherRegx =
+                var hiraganaRegx =
                     new Regex(@"^([ぁ-ゔー]+)(.*)$", RegexOptions.Singleline);
                 var formatRegx =
                     new Regex(@"^#\{([0-9]+)\}(.*)$", RegexOptions.Singleline);
@@ -257,11 +257,11 @@ namespace TaltaTra.Message
                         continue;
                     }
                     // ひらがなを解析する
-                    if (otherRegx.IsMatch(str))
+                    if (hiraganaRegx.IsMatch(str))
                     {
                         // Hiragana is stored as half-width katakana without an escape, so "あい" is
                         // written as the bytes for "ｱｲ".
-                        var m = otherRegx.Match(str);
+                        var m = hiraganaRegx.Match(str);
                         // ひらがなを追加する
                         foreach (var b in encoding.GetBytes(
                             Strings.StrConv(m.Groups[1].Value,
