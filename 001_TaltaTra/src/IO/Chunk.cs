@@ -33,11 +33,11 @@ namespace TaltaTra.IO
 			{
 				ByteWriter writer = new ByteWriter(this.Length);
 
-				writer.Append((IEnumerable<byte>)Encoding.ASCII.GetBytes(this.identifier));
+				writer.Append(Encoding.ASCII.GetBytes(this.identifier));
 				// The size field holds only the data length, not the header, written as a 32-bit
 				// little-endian integer.
 				writer.IntOnLittleEndian(this.data.Length);
-				writer.Append((IEnumerable<byte>)this.data);
+				writer.Append(this.data);
 
 				return writer.Result;
 			}
