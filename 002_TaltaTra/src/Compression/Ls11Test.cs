@@ -25,9 +25,9 @@ namespace TaltaTra.Compression
 
 			// Only the round trip is checked; the encoded form itself is not compared with
 			// anything.
-			byte[] endecoded = Ls11.Encode(bytes).ToArray();
-			byte[] dedecoded = Ls11.Decode(endecoded).ToArray();
-			Assert.AreEqual(bytes, dedecoded);
+			byte[] encoded = Ls11.Encode(bytes).ToArray();
+			byte[] decoded = Ls11.Decode(encoded).ToArray();
+			Assert.AreEqual(bytes, decoded);
 		}
 
 		[Test]
