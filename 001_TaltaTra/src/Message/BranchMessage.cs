@@ -36,9 +36,8 @@ namespace TaltaTra.Message {
         }
 
         private static Message readTrueCase(ByteReader source) {
-            // Calls Message.Parse, which also tries random and text before returning. A random
-            // message can therefore be accepted here even though it is tried explicitly only in
-            // the false case. The jump and text attempts run only if that call returns null.
+            // Parse here is BranchMessage.Parse, so a nested branch is tried first, then jump and
+            // text. Unlike the false case, a random message is not tried.
             Message message = Parse(source);
             if (message != null) return message;
 
