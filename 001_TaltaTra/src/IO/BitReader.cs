@@ -212,10 +212,7 @@ namespace TaltaTra.IO
 		/// <returns>ビットリーダー</returns>
 		public BitReader DropWhile(Func<bool, bool> f)
 		{
-			int l = 0;
-			while (l < Rest && f(this[index + l]))
-				l++;
-			return this.Drop(l);
+			return this.Drop(this.TakeWhile(f).Rest);
 		}
 
 		/// <summary>
@@ -225,12 +222,7 @@ namespace TaltaTra.IO
 		/// <returns>ビットリーダー</returns>
 		public BitReader DropUntil(Func<bool, bool> f)
 		{
-			int l = 0;
-			while (l < Rest && !f(this[index + l]))
-				l++;
-			if (l < Rest)
-				l++;
-			return this.Drop(l);
+			return this.Drop(this.TakeUntil(f).Rest);
 		}
 
 		/// <summary>
